@@ -119,7 +119,7 @@ public static class GameScene
         move.延迟时间 = 0.5f;
         Engine.Prefab(爆炸金币);
         var 球们 = Enumerable.Range(0, 10).Select(i => 球("球" + i, "球", i, 1 + 0.35f * i, 爆炸特效, 爆炸金币).gameObject).ToArray();
-        var 道具 = new[] { 球("黑洞球", "黑洞", 10, 1.6f, 爆炸特效, 爆炸金币), 球("闪电球", "闪电链", 11, 1.6f, 爆炸特效, 爆炸金币), 球("吞噬球", "吞噬", 12, 1.6f, 爆炸特效, 爆炸金币) };
+        var 道具 = new[] { 球("黑洞球", "黑洞", 10, 1.2f, 爆炸特效, 爆炸金币), 球("闪电球", "闪电链", 11, 1.2f, 爆炸特效, 爆炸金币), 球("吞噬球", "吞噬", 12, 1.2f, 爆炸特效, 爆炸金币) };
         道具[2].GetComponent<CircleCollider2D>().isTrigger = true;
         var 红包 = 球("红包", "红包", 100, 0.4f, 爆炸特效, 爆炸金币);
         红包.GetComponent<CircleCollider2D>().radius = 2;

@@ -452,6 +452,8 @@ public class Ball : MonoBehaviour
             }
             return SoundName.boom1;
         }
+        pl.上一次连击 = Time.time;
+        pl.连击 = 类型;
         switch (类型)
         {
             case 0:
@@ -475,10 +477,6 @@ public class Ball : MonoBehaviour
             case 9:
                 return SoundName.boom10;
         }
-        // This line only runs for types outside 0-9; every tier in 0-9 returns earlier. So the
-        // combo is never started from a single merge.
-        pl.上一次连击 = Time.time;
-        pl.连击 = 类型;
         return SoundName.boom1;
     }
 

@@ -669,7 +669,7 @@ public class player : MonoBehaviour
         GameObject game = Instantiate(结算金币);
         game.transform.parent = mui.transform.Find("Canvas").transform;
         game.transform.localPosition = new Vector3(-126.6f, 82.4f, 0);
-        金币 += mui.金币 * 5 * 3;
+        金币 += mui.金币 * 5;
         保存金币();
         同步金币();
         开始播放语音();
