@@ -17,7 +17,7 @@ public class keystore : MonoBehaviour
         
     }
     /// <summary>
-    /// Builds a 31-character code: "jf", then 29 digits. Most digits are random 0-8, since Range
+    /// Builds a 32-character code: "jf", then 30 digits. Most digits are random 0-8, since Range
     /// excludes 9. Placed between them are the 天日月类型 digit(s), 奖励's last digit and tens, and the
     /// tens and units of hour, month, day and minute.
     /// </summary>
