@@ -10,43 +10,25 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force,
-        Impulse
+        Force
     }
 
-    [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0,
-        FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezeRotation = 4,
-        FreezePosition = 3,
-        FreezeAll = 7
+        None,
+        FreezeAll
     }
 
     public class Rigidbody2D : Component
     {
+        // A body of mass 1: a force acts over the next step.
         public Vector2 velocity;
-        public float gravityScale = 1;
-        public float mass = 1;
         public RigidbodyConstraints2D constraints;
         internal Vector2 force;
 
-        internal bool Free => !dying && (constraints & RigidbodyConstraints2D.FreezePosition) == 0;
+        internal bool Free => !dying && constraints != RigidbodyConstraints2D.FreezeAll;
 
-        // Force acts over the next step; Impulse changes the velocity at once.
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (mode == ForceMode2D.Force)
-            {
-                force += f;
-            }
-            else
-            {
-                velocity += f / mass;
-            }
-        }
+        public void AddForce(Vector2 f, ForceMode2D mode) => force += f;
     }
 
     public abstract class Collider2D : Component
@@ -105,7 +87,7 @@ namespace UnityEngine
         {
             foreach (var b in Engine.scene.Where(g => !g.dying && g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b && b.Free).ToArray())
             {
-                b.velocity += (gravity * b.gravityScale + b.force / b.mass) * dt;
+                b.velocity += (gravity + b.force) * dt;
                 b.force = Vector2.zero;
                 b.transform.position = (Vector2)b.transform.position + b.velocity * dt;
             }
@@ -161,7 +143,7 @@ namespace UnityEngine
             float depth = Separation(a, b, out var n);
             var ba = a.Body;
             var bb = b.Body;
-            float ia = ba && ba.Free ? 1 / ba.mass : 0, ib = bb && bb.Free ? 1 / bb.mass : 0;
+            float ia = ba && ba.Free ? 1 : 0, ib = bb && bb.Free ? 1 : 0;
             if (depth <= 0 || ia + ib == 0)
             {
                 return;
