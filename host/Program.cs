@@ -89,7 +89,7 @@ public static class Host
             }
             Console.WriteLine($"{w[1]}.{w[2]} = {field.GetValue(script)}");
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is InvalidCastException)
+        catch (Exception e)
         {
             Console.WriteLine($"bad command: {line} ({e.Message})");
         }
