@@ -102,7 +102,7 @@ public static class Host
     {
         foreach (var script in go.GetComponents<MonoBehaviour>())
         {
-            var m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? x.GetParameters().Count(p => !p.IsOptional) : 1));
+            var m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && (arg == null ? x.GetParameters().All(p => p.IsOptional) : x.GetParameters().Length == 1));
             if (m == null)
             {
                 continue;
