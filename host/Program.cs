@@ -5,6 +5,7 @@
 // An optional first argument seeds Random.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using TMPro;
@@ -19,11 +20,14 @@ public static class Host
         {
             UnityEngine.Random.InitState(int.Parse(args[0]));
         }
+        // PlayerPrefs live beside Host.dll between starts; the player writes them when its input ends.
+        PlayerPrefs.Load(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
         Start();
         for (string line; (line = Console.ReadLine()) != null;)
         {
             Execute(line);
         }
+        PlayerPrefs.Save();
     }
 
     public static void Start() => Engine.Load(GameScene.Build);
@@ -135,12 +139,16 @@ public static class Host
             var animator = go.GetComponent<Animator>();
             if (animator != null && animator.currentState != "")
             {
-                Console.WriteLine($"{go.name} [{animator.currentState}]");
+                // A dice shows the face of Image whose CanvasGroup is seen.
+                var face = go.GetComponent<touzi>() ? go.transform.Find("Image").Cast<Transform>().FirstOrDefault(c => c.GetComponent<CanvasGroup>().alpha == 1) : null;
+                Console.WriteLine($"{go.name} [{animator.currentState}]" + (face ? " face " + face.gameObject.name : ""));
             }
         }
         foreach (Transform t in GameObject.Find("主体").transform)
         {
-            Console.WriteLine($"ball {t.GetComponent<Ball>().类型} at {(Vector2)t.position}");
+            // A red packet's picture 红包图N names the tier it wants.
+            var picture = t.Find("当前图")?.GetComponent<SpriteRenderer>().sprite;
+            Console.WriteLine($"ball {t.GetComponent<Ball>().类型} at {(Vector2)t.position}" + (picture ? " " + picture.name : ""));
         }
     }
 }

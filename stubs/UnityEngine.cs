@@ -502,10 +502,33 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
     }
 
-    /// <summary>Kept in memory for the whole run, so a reloaded scene reads what the last one saved.</summary>
+    /// <summary>
+    /// Kept in memory, so a reloaded scene reads what the last one saved. Load reads them from a file and
+    /// Save writes them back there (one "key, i or s, value" a line, tab-separated), as the Unity player
+    /// keeps them on disk between launches; without Load nothing touches a file.
+    /// </summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static string file;
+
+        public static void Load(string path)
+        {
+            file = path;
+            foreach (var line in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+            {
+                var p = line.Split('\t', 3);
+                prefs[p[0]] = p[1] == "i" ? int.Parse(p[2]) : p[2];
+            }
+        }
+
+        public static void Save()
+        {
+            if (file != null)
+            {
+                File.WriteAllLines(file, prefs.Select(p => $"{p.Key}\t{(p.Value is int ? "i" : "s")}\t{p.Value}"));
+            }
+        }
 
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
 
