@@ -91,15 +91,13 @@ public class Ball : MonoBehaviour
             }
             if (this.gameObject.transform.localScale.x <= 0.1f)
             {
-                // Both exits below can run in the same frame. Destroy only takes effect at the end
-                // of the frame, so a red packet could open the reward screen twice.
                 if (类型==100&&pl.游戏状态==0)
                 {
                     pl.打开红包界面(获取红包金额());
                 }
                 Destroy(gameObject);
             }
-            if (Vector2.Distance(transform.position, 目标位置) < 0.01f)
+            else if (Vector2.Distance(transform.position, 目标位置) < 0.01f)
             {
                 if (类型 == 100 && pl.游戏状态 == 0)
                 {
@@ -212,14 +210,12 @@ public class Ball : MonoBehaviour
                 {
                     SoundManager.Instance.PlayEffect(SoundName.合出一个亿);
                 }
+                if (pl.爆炸模式>0)
+                {
+                    CreateBoom(this.transform.position);
+                }
+                爆炸金币显示();
             }
-            // This runs on both colliding balls, even the one that lost the velocity test, so the
-            // blast and coin popup can appear twice.
-            if (pl.爆炸模式>0)
-            {
-                CreateBoom(this.transform.position);
-            }
-            爆炸金币显示();
 
         }
         // Two top-tier (9) balls have no next tier. Both shrink away in state 1 toward each other,
@@ -247,10 +243,9 @@ public class Ball : MonoBehaviour
                 SoundManager.Instance.PlayEffect(爆炸音效());
                 pl.出骰子();
                 pl.经验 += 类型 + 1;
+                CreateBoom(this.transform.position);
+                爆炸金币显示();
             }
-          
-            CreateBoom(this.transform.position);
-            爆炸金币显示();
            
         }
         // The black hole shrinks the other ball away. It switches itself to state 10, where it

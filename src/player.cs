@@ -340,7 +340,7 @@ public class player : MonoBehaviour
     {
         当前等级.text = "Lv" + 等级.ToString();
         下一等级.text = "Lv" + (等级 + 1).ToString();
-        经验条.value = 经验;
+        经验条.value = 经验 / 150f;
     }
 
     public void 等级提升退出()
@@ -689,7 +689,7 @@ public class player : MonoBehaviour
         广告次数.y += PlayerPrefs.GetInt("y");
         爆炸模式 = PlayerPrefs.GetInt("boom");
         游玩次数 = PlayerPrefs.GetInt("pl");
-        等级 = PlayerPrefs.GetInt("lv");
+        等级 = PlayerPrefs.GetInt("lv", 等级);
         经验 = PlayerPrefs.GetInt("jy");
         红包次数 = PlayerPrefs.GetInt("hb");
         等级广告 = PlayerPrefs.GetInt("dg");

@@ -38,9 +38,9 @@ public class unityadss : MonoBehaviour
         switch (result)
         {
             case ShowResult.Failed:
-            case ShowResult.Finished:
-                break;
             case ShowResult.Skipped:
+                break;
+            case ShowResult.Finished:
                 if(GamePlayer == null)
                 {
                     // The reference is looked up again if it is missing when the callback arrives.

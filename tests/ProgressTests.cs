@@ -140,12 +140,12 @@ public class ProgressTests : Play
     {
         ClearBox();
         GM.爆炸模式 = 1;
-        Place(3, -2, -4.7f);
-        var near = Place(0, -0.4f, -5.25f);
-        var far = Place(0, 4.5f, -5.25f);
+        Place(0, -2, -5.25f);
+        var near = Place(2, -0.4f, -4.9f);
+        var far = Place(2, 4.5f, -4.9f);
         Run("wait 0.5");
-        Place(3, -2, 2);
-        Assert.True(Until(() => Balls.Any(b => b.类型 == 4), 2));
+        Place(0, -2, 2);
+        Assert.True(Until(() => Balls.Any(b => b.类型 == 1), 2));
         Run("wait 0.05");
         Assert.True(near.GetComponent<Rigidbody2D>().velocity.magnitude > 1);
         Assert.True(far.GetComponent<Rigidbody2D>().velocity.magnitude < 0.1f);
@@ -253,16 +253,16 @@ public class ProgressTests : Play
     }
 
     [Fact]
-    public void Job19_UnityAdsInitialisesShowsAndHandsTheResultToItsCallbackAsWritten()
+    public void Job19_UnityAdsInitialisesShowsAndOnlyAFinishedRewardedVideoPaysTheTriple()
     {
         Run("wait 0.1");
         Assert.Contains("ads: initialised stand-in (test mode)", Printed());
         Run("click unityads 显示插屏");
         Assert.Contains("ads: interstitial shown", Printed());
-        Run("click unityads 显示奖励");
-        Assert.Contains("ads: rewardedVideo shown, Finished", Printed());
-        Assert.Equal(0, GM.游戏状态);
         Advertisement.NextResult = ShowResult.Skipped;
+        Run("click unityads 显示奖励");
+        Assert.Contains("ads: rewardedVideo shown, Skipped", Printed());
+        Assert.Equal(0, GM.游戏状态);
         Run("click unityads 显示奖励");
         Assert.Equal(4, GM.游戏状态);
     }
