@@ -21,7 +21,7 @@ public class DiceCheck : MonoBehaviour
     void Update()
     {
         RaycastHit2D[] hits = Physics2D.RaycastAll(this.transform.position, Vector3.right, 100);
-        var b = false;
+        var 有球 = false;
         for (int i = 0; i < hits.Length; i++)
         {
             RaycastHit2D hit = hits[i];
@@ -29,19 +29,19 @@ public class DiceCheck : MonoBehaviour
             if (hit.collider.gameObject.tag == "球")
             {
                 开始计时 = 1;
-                b = true ;
+                有球 = true ;
             }
         }
         if (type ==1)
         {
-            if (!b)
+            if (!有球)
             {
                 开始计时 = 0;
             }
         }
         else
         {
-            if (b )
+            if (有球 )
             {
                 // Restarting the same state every frame would freeze it on frame 0, so Play only
                 // runs on a change.

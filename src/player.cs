@@ -382,16 +382,15 @@ public class player : MonoBehaviour
         等级框.GetComponent<Animator>().Play("等级提升退出", 0, 0);
     }
 
-    public void 语音播报(long 最高值s)
+    public void 语音播报(long 金额)
     {
         if (语音表 != null)
         {
             语音表.Clear();
         }
         语音表 = new List<SoundName>();
-        long f = 最高值s;
-        long 个 = f % 10000;
-        long 万 = f / 10000;
+        long 个 = 金额 % 10000;
+        long 万 = 金额 / 10000;
         long 万万 = 万 % 10000;
         long 万万万 = 万 / 10000 % 10000;
         语音表.Add(SoundName.语音元);
@@ -435,10 +434,10 @@ public class player : MonoBehaviour
 
     void 计算值(long 值)
     {
-        bool type = true;
+        bool 不读零 = true;
         long yu = 0;
         int 次数 = 0;
-        bool solo = false;
+        bool 本位为零 = false;
         for (; 值 != 0; 值 = 值 / 10)
         {
             if (次数 == 1)
@@ -469,33 +468,33 @@ public class player : MonoBehaviour
             if (值 % 10 != 0)
             {
                 yu = 值 % 10;
-                if (type)
+                if (不读零)
                 {
-                    type = false;
-                    solo = false;
+                    不读零 = false;
+                    本位为零 = false;
                 }
             }
             else
             {
                 if (值 != 0)
                 {
-                    if (type == false)
+                    if (不读零 == false)
                     {
                         语音表.Add(SoundName.语音0);
-                        type = true;
-                        solo = true;
+                        不读零 = true;
+                        本位为零 = true;
                     }
                     else
                     {
-                        solo = true;
+                        本位为零 = true;
                     }
                 }
                 else
                 {
-                    solo = true;
+                    本位为零 = true;
                 }
             }
-            if (!solo)
+            if (!本位为零)
             {
                 语音表.Add(获取语音值((int)yu));
             }
@@ -504,9 +503,9 @@ public class player : MonoBehaviour
         次数 = 0;
     }
 
-    SoundName 获取语音值(int type)
+    SoundName 获取语音值(int 数字)
     {
-        switch (type)
+        switch (数字)
         {
             case 1:
                 return SoundName.语音1;

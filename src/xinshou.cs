@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class xinshou : MonoBehaviour
 {
-    bool sss;
+    bool 已退出;
     // Start is called before the first frame update
     void Start()
     {
@@ -14,10 +14,10 @@ public class xinshou : MonoBehaviour
     {
         // The flag stops later clicks from restarting the exit animation; only the first click
         // triggers it.
-        if (Input.GetMouseButtonDown(0)&&!sss)
+        if (Input.GetMouseButtonDown(0)&&!已退出)
         {
             this.gameObject.GetComponent<Animator>().Play("新手引导退",0,0);
-            sss = true;
+            已退出 = true;
         }
     }
     /// <summary>
