@@ -35,7 +35,7 @@ public class Ball : MonoBehaviour
     void Start()
     {
         新球创建 = false;
-        pl = GameObject.Find("GM").gameObject.GetComponent<player>();
+        pl = GameObject.Find("GM").GetComponent<player>();
         ui = GameObject.Find("UI").GetComponent<CoinUi>();
         合并状态 = 0;
         // A red-packet ball needs 3 to 9 matching merges before it pays (Random.Range excludes the

@@ -27,10 +27,10 @@ public class CircleProgress : MonoBehaviour
             {
                 // This clamp keeps fillAmount from going past 1 and the label from going past
                 // 100%.
-                currentProgress = 100; // 达到目标值时停止
+                currentProgress = targetProgress; // 达到目标值时停止
             }
-            progressCircle.GetComponent<Image>().fillAmount = currentProgress / 100; // 更新进度条
-            text.GetComponent<Text>().text = ((int)currentProgress).ToString() + "%";
+            progressCircle.fillAmount = currentProgress / 100; // 更新进度条
+            text.text = ((int)currentProgress).ToString() + "%";
         }
     }
 }

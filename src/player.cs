@@ -701,7 +701,6 @@ public class player : MonoBehaviour
         日 = PlayerPrefs.GetInt("sjr");
         推送日期持续 = PlayerPrefs.GetInt("tsr");
         今日记录 = PlayerPrefs.GetInt("jj");
-        今日记录 = PlayerPrefs.GetInt("jj");
         广告数据 = PlayerPrefs.GetInt("gggg");
         每日分享 = PlayerPrefs.GetInt("mr");
         首次 = PlayerPrefs.GetInt("sc");
@@ -1625,8 +1624,7 @@ public class player : MonoBehaviour
     /// <returns></returns>  
     public bool 网络监测()
     {
-        NetworkReachability Internet = Application.internetReachability;
-        switch (Internet)
+        switch (Application.internetReachability)
         {
             case NetworkReachability.NotReachable:
                 {

@@ -56,10 +56,9 @@ public class touzi : MonoBehaviour
                 {
                     int jb = 获取金币();
                     
-                    // Coins paid are five times the face value, e.g. face 5 gives 1000 * 5 = 5000.
-                    int a = jb*5;
                     GameplayPlayer.mui.语音播报(jb);
-                    GameplayPlayer.金币 += a;
+                    // Coins paid are five times the face value, e.g. face 5 gives 1000 * 5 = 5000.
+                    GameplayPlayer.金币 += jb * 5;
                     GameplayPlayer.同步金币();
                     // Faces 1 and 2 pay nothing and show an ad. Only faces 3 to 9 close the level
                     // dice here.
@@ -81,10 +80,10 @@ public class touzi : MonoBehaviour
         // The coin effect is spawned only for the faces that pay coins.
         if(随机值 > 2)
         {
-            GameObject go004 = Instantiate(GameplayPlayer.结算金币) as GameObject;
-            go004.transform.parent = GameplayPlayer.mui.transform.Find("Canvas").transform;//设置为Canvas的子物体
-            go004.transform.localPosition = new Vector3(-126.6f, 82.4f);
-            go004.transform.localScale = new Vector3(1, 1, 1);
+            GameObject go = Instantiate(GameplayPlayer.结算金币);
+            go.transform.parent = GameplayPlayer.mui.transform.Find("Canvas").transform;//设置为Canvas的子物体
+            go.transform.localPosition = new Vector3(-126.6f, 82.4f);
+            go.transform.localScale = new Vector3(1, 1, 1);
         }
         switch (随机值)
         {
